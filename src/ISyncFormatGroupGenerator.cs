@@ -1,0 +1,9 @@
+using Microsoft.Synchronization;
+
+namespace Huxley.Sync
+{
+    public interface ISyncFormatGroupGenerator
+    {
+        SyncIdFormatGroup GetFormatGroup();
+    }
+}

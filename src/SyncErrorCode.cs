@@ -1,0 +1,9 @@
+namespace Huxley.Sync
+{
+    public enum SyncErrorCode
+    {
+        Unknown,
+        FailedToUpdateCheckoutStatus,
+        FailedToUpdateWritableFlag,
+    }
+}

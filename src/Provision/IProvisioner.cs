@@ -9,5 +9,6 @@ namespace Huxley.Sync.Provision
         bool ScopeExists(string scope);
         DbSyncTableDescription GetTableDescription(string tableName, IEnumerable<string> columns);
         void Apply(DbSyncScopeDescription description);
+        void Deprovision(string scope);
     }
 }

@@ -1,5 +1,3 @@
-using Huxley.Sync.Provision;
-
 namespace Huxley.Sync.Provision
 {
     public interface ISyncClientProvisionService : ISyncProvisionService

@@ -1,6 +1,4 @@
 using System.Data.SqlServerCe;
-using Huxley.Sync.Provision;
-using Microsoft.Synchronization.Data;
 using Microsoft.Synchronization.Data.SqlServerCe;
 
 namespace Huxley.Sync.Provision
